@@ -207,7 +207,7 @@ public class MelnoLiaFrameworkOptions
     /// Default desktop layout type (default: Sidebar).
     /// Used when device is detected as desktop and EnableResponsiveLayouts is true.
     /// </summary>
-    public LayoutType DefaultDesktopLayout { get; set; } = LayoutType.Sidebar;
+    public LayoutType DefaultDesktopLayout { get; set; } = LayoutType.SidebarLeft;
 
     /// <summary>
     /// Default tablet layout type (default: OverlaySidebar).

@@ -14,7 +14,7 @@ public class MelnoLiaOptions
     /// Layout type when accessing via desktop browser (width >= 1024px).
     /// Default: Sidebar (VS Code-style navigation)
     /// </summary>
-    public LayoutType DefaultDesktopLayout { get; set; } = LayoutType.Sidebar;
+    public LayoutType DefaultDesktopLayout { get; set; } = LayoutType.SidebarLeft;
 
     /// <summary>
     /// Layout type when accessing via tablet (width >= 768px, < 1024px).

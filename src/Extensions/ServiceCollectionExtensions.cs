@@ -21,6 +21,8 @@ public static class ServiceCollectionExtensions
         // layout state is shared between users.
         services.AddScoped<INavigationEndpointProvider, DefaultNavigationEndpointProvider>();
         services.AddScoped<SmokeTestManifestService>();
+        services.AddScoped<IModuleManagementService, DefaultModuleManagementService>();
+        services.AddHttpClient();
 
         // Layout services
         services.AddMelnoLiaLayouts();

@@ -47,36 +47,4 @@ namespace MelnoLia.Core.Services
         /// </summary>
         Task RefreshViewportAsync();
     }
-
-    /// <summary>
-    /// Event arguments for device type changes
-    /// </summary>
-    public class DeviceTypeChangedEventArgs : EventArgs
-    {
-        /// <summary>
-        /// Gets or sets the previous device type
-        /// </summary>
-        public DeviceType PreviousDeviceType { get; set; }
-
-        /// <summary>
-        /// Gets or sets the new device type
-        /// </summary>
-        public DeviceType CurrentDeviceType { get; set; }
-    }
-
-    /// <summary>
-    /// Event arguments for viewport changes
-    /// </summary>
-    public class ViewportChangedEventArgs : EventArgs
-    {
-        /// <summary>
-        /// Gets or sets the viewport width
-        /// </summary>
-        public int Width { get; set; }
-
-        /// <summary>
-        /// Gets or sets the viewport height
-        /// </summary>
-        public int Height { get; set; }
-    }
 }

@@ -26,12 +26,27 @@ public class NavigationEndpoint
     public bool VisibleInMenu { get; set; } = true;
 
     /// <summary>
-    /// Gets or sets the navigation endpoint type (Internal, External, etc.).
+    /// Gets or sets the navigation endpoint type (Public, Management or Hidden).
+    /// Hidden is fixed at 3, so the value 2 is unused; stored or serialized numbers must keep
+    /// this gap.
     /// </summary>
-    public NavigationEndpointType Type { get; set; } = NavigationEndpointType.Internal;
+    public NavigationEndpointType Type { get; set; } = NavigationEndpointType.Public;
 
     /// <summary>
     /// Gets or sets the sort order for menu display.
     /// </summary>
     public int Order { get; set; }
+
+    public string ModuleId { get; set; } = string.Empty;
+    public string? ParentRoute { get; set; }
+    /// <summary>
+    /// Starts empty rather than null, so callers can add roles without a null check.
+    /// </summary>
+    public List<string> Roles { get; set; } = new();
+    public bool OpenInNewTab { get; set; } = false;
+    /// <summary>
+    /// Defaults to true, so an endpoint needs a tenant unless it opts out.
+    /// </summary>
+    public bool RequiresTenant { get; set; } = true;
+    public Dictionary<string, object>? Parameters { get; set; }
 }

@@ -13,11 +13,8 @@ namespace MelnoLia.Core.Layout.Components
     /// Overlay sidebar layout component. Clicking the toggle opens an overlay sidebar.
     /// The sidebar does not push content away.
     /// </summary>
-    public class OverlaySidebarLayout : LayoutComponentBase, IDisposable
+    public partial class OverlaySidebarLayout : LayoutComponentBase, IDisposable
     {
-        [Inject]
-        private LayoutService LayoutService { get; set; } = default!;
-
         [Parameter]
         public string ApplicationTitle { get; set; } = "MelnoLia";
 

@@ -7,47 +7,8 @@ using MelnoLia.Core.Services;
 
 namespace MelnoLia.Core.Layout.Components
 {
-    public class SidebarLayout : LayoutComponentBase, IDisposable
+    public partial class SidebarLayout : LayoutComponentBase, IDisposable
     {
-        [Inject]
-        private LayoutService LayoutService { get; set; } = default!;
-
-        [Parameter]
-        public string ApplicationTitle { get; set; } = "MelnoLia";
-
-        [Parameter]
-        public int SidebarWidth { get; set; } = 250;
-
-        [Parameter]
-        public int CollapsedWidth { get; set; } = 60;
-
-        [Parameter]
-        public bool IsCollapsible { get; set; } = true;
-
-        [Parameter]
-        public bool ShowFooter { get; set; } = true;
-
-        [Parameter]
-        public RenderFragment? DefaultNavigation { get; set; }
-
-        [Parameter]
-        public RenderFragment? DefaultFooter { get; set; }
-
-        [Parameter]
-        public RenderFragment? ModuleMenuContent { get; set; }
-
-        [Parameter]
-        public RenderFragment? HeaderActions { get; set; }
-
-        [Parameter]
-        public RenderFragment? SidebarHeader { get; set; }
-
-        [Parameter]
-        public RenderFragment? SidebarFooter { get; set; }
-
-        [Parameter]
-        public bool StartCollapsed { get; set; } = false;
-
         public bool IsCollapsed { get; private set; }
 
         private RadzenSidebar? _sidebar;

@@ -1,0 +1,16 @@
+using MelnoLia.Core.Extensions;
+
+namespace MelnoLia.Core.Tests;
+
+/// <summary>
+/// A bunit context whose services come from AddMelnoLia, as a host registers them; the browser's
+/// interop calls are answered loosely unless a test sets them up.
+/// </summary>
+public abstract class HostContext : BunitContext
+{
+    protected HostContext()
+    {
+        JSInterop.Mode = JSRuntimeMode.Loose;
+        Services.AddMelnoLia();
+    }
+}
