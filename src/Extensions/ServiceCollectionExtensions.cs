@@ -45,7 +45,7 @@ public static class ServiceCollectionExtensions
         var options = new MelnoLiaOptions();
         configure(options);
 
-        // Only code that resolves IOptions<MelnoLiaOptions> sees these values.
+        // DefaultTenantLayoutProvider reads these values through IOptions<MelnoLiaOptions>.
         services.Configure(configure);
 
         // Chains into the parameterless overload so both entry points register the same services.
@@ -61,7 +61,8 @@ public static class ServiceCollectionExtensions
         // Device detection service - scoped per Blazor circuit
         services.AddScoped<IDeviceDetectionService, DeviceDetectionService>();
 
-        // Default tenant-aware layout provider
+        // Default tenant-aware layout provider, built from the MelnoLiaOptions
+        services.AddOptions();
         services.AddScoped<ITenantLayoutProvider, DefaultTenantLayoutProvider>();
 
         // Layout configuration service with tenant support

@@ -357,7 +357,7 @@ public class MainLayout : LayoutComponentBase, IDisposable
     }
 
     /// <summary>
-    /// Unsubscribing also prunes dead references from each handler list.
+    /// Unsubscribing removes this layout's handlers, so the service stops calling it.
     /// </summary>
     public void Dispose()
     {

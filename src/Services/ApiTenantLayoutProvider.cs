@@ -142,8 +142,8 @@ public class ApiTenantLayoutProvider : ITenantLayoutProvider
                 sidebarWidth = config.SidebarWidth,
                 sidebarCollapsedByDefault = config.SidebarCollapsedByDefault,
                 bottomNavMaxItems = config.BottomNavMaxItems,
-                tabletBreakpoint = config.Breakpoints.TabletMinWidth,
-                desktopBreakpoint = config.Breakpoints.DesktopMinWidth
+                tabletBreakpoint = config.EffectiveBreakpoints.TabletMinWidth,
+                desktopBreakpoint = config.EffectiveBreakpoints.DesktopMinWidth
             };
 
             var content = new StringContent(

@@ -1,4 +1,6 @@
 using System.Threading.Tasks;
+using Microsoft.Extensions.Options;
+using MelnoLia.Core.Extensions;
 using MelnoLia.Core.Layout;
 
 namespace MelnoLia.Core.Services;
@@ -12,7 +14,15 @@ public class DefaultTenantLayoutProvider : ITenantLayoutProvider
     /// <summary>
     /// One config is shared by every tenant and kept only in memory, so it is lost on restart.
     /// </summary>
-    private TenantLayoutConfig _config = TenantLayoutConfig.Default;
+    private TenantLayoutConfig _config;
+
+    /// <summary>
+    /// Starts from the layouts chosen with AddMelnoLia(options => ...).
+    /// </summary>
+    public DefaultTenantLayoutProvider(IOptions<MelnoLiaOptions> options)
+    {
+        _config = options.Value.ToTenantLayoutConfig();
+    }
 
     /// <inheritdoc />
     public Task<TenantLayoutConfig> GetLayoutConfigAsync()

@@ -98,9 +98,9 @@ public class DeviceDetectionService : IDeviceDetectionService, IAsyncDisposable
             // prerendering can be retried.
             _initialized = true;
         }
-        catch (JSException)
+        catch (Exception ex) when (ex is JSException or InvalidOperationException)
         {
-            // JavaScript interop may fail during prerendering - this is expected
+            // JavaScript interop fails during prerendering (InvalidOperationException) - this is expected
             // The service will be re-initialized after hydration
         }
     }
@@ -118,7 +118,7 @@ public class DeviceDetectionService : IDeviceDetectionService, IAsyncDisposable
                 OnViewportChanged(dimensions.Width, dimensions.Height);
             }
         }
-        catch (JSException)
+        catch (Exception ex) when (ex is JSException or InvalidOperationException)
         {
             // JavaScript interop may fail during prerendering
         }

@@ -15,23 +15,21 @@ namespace MelnoLia.Core.Services
 
         private bool _disposed = false;
 
-        // Track weak references to event handlers to prevent memory leaks
-        private readonly List<WeakReference> _headerChangedHandlers = new();
-        private readonly List<WeakReference> _sidePanelChangedHandlers = new();
-        private readonly List<WeakReference> _footerChangedHandlers = new();
+        // Subscribed handlers; each stays until it is removed (the layouts remove theirs in
+        // Dispose), or until this service is disposed
+        private readonly List<Action> _headerChangedHandlers = new();
+        private readonly List<Action> _sidePanelChangedHandlers = new();
+        private readonly List<Action> _footerChangedHandlers = new();
 
-
-        // Weak event handlers that allow garbage collection
         public event Action? OnHeaderChanged
         {
             add
             {
                 if (value != null)
                 {
-                    // Only a weak reference is kept, so a subscriber that is collected drops out
-                    // without unsubscribing. A handler delegate referenced nowhere else may be
-                    // collected early and stop being called.
-                    _headerChangedHandlers.Add(new WeakReference(value));
+                    // A strong reference is kept: the delegate that `+= StateHasChanged` creates is
+                    // referenced nowhere else, so a weak one would be collected while subscribed.
+                    _headerChangedHandlers.Add(value);
                 }
             }
             remove
@@ -39,10 +37,8 @@ namespace MelnoLia.Core.Services
                 if (value != null)
                 {
                     // Delegate Equals compares target and method, so a bound method group such as
-                    // StateHasChanged matches the one added earlier. Dead entries are pruned on
-                    // the same pass.
-                    _headerChangedHandlers.RemoveAll(wr =>
-                        !wr.IsAlive || (wr.Target?.Equals(value) == true));
+                    // StateHasChanged matches the one added earlier.
+                    _headerChangedHandlers.RemoveAll(handler => handler.Equals(value));
                 }
             }
         }
@@ -53,15 +49,14 @@ namespace MelnoLia.Core.Services
             {
                 if (value != null)
                 {
-                    _sidePanelChangedHandlers.Add(new WeakReference(value));
+                    _sidePanelChangedHandlers.Add(value);
                 }
             }
             remove
             {
                 if (value != null)
                 {
-                    _sidePanelChangedHandlers.RemoveAll(wr =>
-                        !wr.IsAlive || (wr.Target?.Equals(value) == true));
+                    _sidePanelChangedHandlers.RemoveAll(handler => handler.Equals(value));
                 }
             }
         }
@@ -72,15 +67,14 @@ namespace MelnoLia.Core.Services
             {
                 if (value != null)
                 {
-                    _footerChangedHandlers.Add(new WeakReference(value));
+                    _footerChangedHandlers.Add(value);
                 }
             }
             remove
             {
                 if (value != null)
                 {
-                    _footerChangedHandlers.RemoveAll(wr =>
-                        !wr.IsAlive || (wr.Target?.Equals(value) == true));
+                    _footerChangedHandlers.RemoveAll(handler => handler.Equals(value));
                 }
             }
         }
@@ -148,23 +142,14 @@ namespace MelnoLia.Core.Services
         }
 
         /// <summary>
-        /// Dead entries are removed before iterating. The snapshot copy lets a handler subscribe or
-        /// unsubscribe during the loop without invalidating enumeration.
+        /// The snapshot copy lets a handler subscribe or unsubscribe during the loop without
+        /// invalidating enumeration.
         /// </summary>
-        private void InvokeHandlers(List<WeakReference> handlers)
+        private void InvokeHandlers(List<Action> handlers)
         {
-            // Clean up dead references first
-            handlers.RemoveAll(wr => !wr.IsAlive);
-
-            // Invoke alive handlers
-            foreach (var weakRef in handlers.ToList())
+            foreach (var handler in handlers.ToList())
             {
-                // Target may have been collected between the snapshot and this check, so a null
-                // target is skipped.
-                if (weakRef.Target is Action handler)
-                {
-                    handler.Invoke();
-                }
+                handler.Invoke();
             }
         }
 

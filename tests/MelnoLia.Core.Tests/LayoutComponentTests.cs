@@ -1,3 +1,4 @@
+using MelnoLia.Core.Components;
 using MelnoLia.Core.Layout.Components;
 
 namespace MelnoLia.Core.Tests;
@@ -27,5 +28,21 @@ public class LayoutComponentTests : HostContext
 
         cut.Find("aside .ss-sidebar-header button").Click();
         Assert.DoesNotContain("ss-open", cut.Find("aside").ClassName);
+    }
+
+    private static List<NavMenuItem> Items(int count) =>
+        Enumerable.Range(1, count).Select(i => new NavMenuItem($"Item {i}", $"/item{i}", "star")).ToList();
+
+    [Fact]
+    public void BottomNavLayout_overflows_into_More_only_above_the_maximum()
+    {
+        var cut = Render<BottomNavLayout>(ps => ps.Add(p => p.NavigationItems, Items(4)));
+        Assert.Equal(4, cut.FindAll(".ss-bottom-nav-item").Count);
+        Assert.Empty(cut.FindAll(".ss-more-button"));
+
+        cut.Render(ps => ps.Add(p => p.NavigationItems, Items(5)));
+        Assert.Equal(3, cut.FindAll(".ss-bottom-nav-item:not(.ss-more-button)").Count);
+        cut.Find(".ss-more-button").Click();
+        Assert.Equal(new[] { "Item 4", "Item 5" }, cut.FindAll(".ss-more-menu-text").Select(e => e.TextContent));
     }
 }

@@ -126,9 +126,9 @@ namespace MelnoLia.Core.Layout.Components
                         builder.AddComponentParameter(18, "IsCollapsible", IsCollapsible);
                         builder.AddComponentParameter(19, "StartCollapsed", StartCollapsed);
                         builder.AddComponentParameter(20, "ShowFooter", ShowFooter);
-                        // Body is passed as ChildContent so the child layout renders the routed
+                        // Body is passed on as the child layout's Body, so it renders the routed
                         // page inside its own frame.
-                        builder.AddAttribute(21, "ChildContent", (RenderFragment)(content => content.AddContent(22, Body)));
+                        builder.AddAttribute(21, "Body", (RenderFragment)(content => content.AddContent(22, Body)));
                         builder.CloseComponent();
                         break;
 
@@ -146,7 +146,7 @@ namespace MelnoLia.Core.Layout.Components
                         builder.AddComponentParameter(31, "EnableMoreButton", EnableMoreButton);
                         builder.AddComponentParameter(32, "ShowMenuButton", ShowMenuButton);
                         builder.AddComponentParameter(33, "BarHeight", BottomNavBarHeight);
-                        builder.AddAttribute(34, "ChildContent", (RenderFragment)(content => content.AddContent(35, Body)));
+                        builder.AddAttribute(34, "Body", (RenderFragment)(content => content.AddContent(35, Body)));
                         builder.CloseComponent();
                         break;
 
@@ -166,7 +166,7 @@ namespace MelnoLia.Core.Layout.Components
                         builder.AddComponentParameter(46, "CloseOnBackdropClick", CloseOnBackdropClick);
                         builder.AddComponentParameter(47, "Side", OverlaySide);
                         builder.AddComponentParameter(48, "ShowFooter", ShowFooter);
-                        builder.AddAttribute(49, "ChildContent", (RenderFragment)(content => content.AddContent(50, Body)));
+                        builder.AddAttribute(49, "Body", (RenderFragment)(content => content.AddContent(50, Body)));
                         builder.CloseComponent();
                         break;
                 }

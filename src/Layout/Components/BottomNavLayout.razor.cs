@@ -51,10 +51,10 @@ namespace MelnoLia.Core.Layout.Components
             NavigationItems.Take(EffectiveMaxItems - (OverflowNavItems.Any() ? 1 : 0));
 
         /// <summary>
-        /// Items shown in the "more" menu
+        /// Items shown in the "more" menu, only when the items exceed the maximum
         /// </summary>
-        private IEnumerable<NavMenuItem> OverflowNavItems => 
-            NavigationItems.Skip(EffectiveMaxItems - 1);
+        private IEnumerable<NavMenuItem> OverflowNavItems => NavigationItems.Count > EffectiveMaxItems
+            ? NavigationItems.Skip(EffectiveMaxItems - 1) : Enumerable.Empty<NavMenuItem>();
 
         /// <summary>
         /// Each property read of VisibleNavItems or OverflowNavItems re-evaluates the LINQ query
