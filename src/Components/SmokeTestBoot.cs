@@ -36,8 +36,8 @@ public class SmokeTestBoot : ComponentBase
         await JS.InvokeVoidAsync("__smokeSetReady");
 
         // Any environment name other than Production, including staging, publishes the full route
-        // list.
+        // list. The array is passed as one argument, not spread over the params array.
         if (!Env.IsProduction())
-            await JS.InvokeVoidAsync("__smokeSetRoutes", Manifest.GetSmokeRoutes());
+            await JS.InvokeVoidAsync("__smokeSetRoutes", (object)Manifest.GetSmokeRoutes());
     }
 }
