@@ -1,6 +1,8 @@
+using MelnoLia.Core.Components;
 using MelnoLia.Core.Layout;
 using MelnoLia.Core.Layout.Components;
 using MelnoLia.Core.Services;
+using Microsoft.Extensions.DependencyInjection;
 using Microsoft.JSInterop;
 
 namespace MelnoLia.Core.Tests;
@@ -51,5 +53,24 @@ public class AdaptiveLayoutTests : HostContext
         var cut = RenderAdaptive();
 
         cut.WaitForAssertion(() => Assert.NotNull(cut.Find(".rz-body #page")));
+    }
+
+    [Fact]
+    public async Task Applies_the_tenant_sidebar_width_start_collapsed_and_bottom_nav_maximum()
+    {
+        await Services.GetRequiredService<ITenantLayoutProvider>().SaveLayoutConfigAsync(
+            new TenantLayoutConfig { SidebarWidth = 320, SidebarCollapsedByDefault = true, BottomNavMaxItems = 2 });
+        var items = Enumerable.Range(1, 3).Select(i => new NavMenuItem($"Item {i}", $"/item{i}", "star")).ToList();
+
+        var cut = RenderAdaptive(ps => ps.Add(p => p.BottomNavItems, items));
+
+        cut.WaitForAssertion(() => Assert.True(cut.HasComponent<SidebarLayout>()));
+        Assert.Contains("width: 60px", cut.Find(".rz-sidebar").GetAttribute("style"));
+        cut.Find("button.ss-sidebar-toggle").Click();
+        Assert.Contains("width: 320px", cut.Find(".rz-sidebar").GetAttribute("style"));
+
+        ResizeBrowser(cut, 390);
+        cut.WaitForAssertion(() => Assert.True(cut.HasComponent<BottomNavLayout>()));
+        Assert.Single(cut.FindAll(".ss-bottom-nav-item:not(.ss-more-button)"));
     }
 }
