@@ -1,4 +1,3 @@
-using MelnoLia.Core.Components;
 using MelnoLia.Core.Layout;
 using MelnoLia.Core.Layout.Components;
 using MelnoLia.Core.Services;
@@ -60,9 +59,7 @@ public class AdaptiveLayoutTests : HostContext
     {
         await Services.GetRequiredService<ITenantLayoutProvider>().SaveLayoutConfigAsync(
             new TenantLayoutConfig { SidebarWidth = 320, SidebarCollapsedByDefault = true, BottomNavMaxItems = 2 });
-        var items = Enumerable.Range(1, 3).Select(i => new NavMenuItem($"Item {i}", $"/item{i}", "star")).ToList();
-
-        var cut = RenderAdaptive(ps => ps.Add(p => p.BottomNavItems, items));
+        var cut = RenderAdaptive(ps => ps.Add(p => p.BottomNavItems, LayoutComponentTests.Items(3)));
 
         cut.WaitForAssertion(() => Assert.True(cut.HasComponent<SidebarLayout>()));
         Assert.Contains("width: 60px", cut.Find(".rz-sidebar").GetAttribute("style"));

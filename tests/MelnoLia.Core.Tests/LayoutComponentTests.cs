@@ -128,7 +128,7 @@ public class LayoutComponentTests : HostContext
         Assert.Equal(!closeOnBackdrop, cut.Find("aside").ClassName!.Contains("ss-open"));
     }
 
-    private static List<NavMenuItem> Items(int count) =>
+    internal static List<NavMenuItem> Items(int count) =>
         Enumerable.Range(1, count).Select(i => new NavMenuItem($"Item {i}", $"/item{i}", "star")).ToList();
 
     [Fact]
