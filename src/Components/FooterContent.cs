@@ -22,6 +22,9 @@ public class FooterContent : ComponentBase, IDisposable
     [Parameter]
     public RenderFragment? ChildContent { get; set; }
 
+    // The content this instance put into the layout, if any
+    private RenderFragment? _content;
+
     /// <summary>
     /// ChildContent is read only at initialization; later parameter changes do not reach the
     /// footer.
@@ -31,13 +34,13 @@ public class FooterContent : ComponentBase, IDisposable
         // A null ChildContent leaves whatever footer is already set in place.
         if (ChildContent != null)
         {
-            LayoutService.FooterContent = ChildContent;
+            LayoutService.FooterContent = _content = ChildContent;
         }
     }
 
     /// <summary>
-    /// Clears the footer unconditionally, even content another FooterContent instance may have set
-    /// after this one.
+    /// Clears the footer only while it still holds this instance's content; content another page
+    /// may have set after this one is left in place.
     /// </summary>
     public void Dispose()
     {
@@ -45,7 +48,10 @@ public class FooterContent : ComponentBase, IDisposable
         // swallowed.
         try
         {
-            LayoutService.ClearFooter();
+            if (_content != null && LayoutService.FooterContent == _content)
+            {
+                LayoutService.ClearFooter();
+            }
         }
         catch (ObjectDisposedException)
         {

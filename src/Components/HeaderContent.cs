@@ -21,6 +21,9 @@ public class HeaderContent : ComponentBase, IDisposable
     [Parameter]
     public RenderFragment? ChildContent { get; set; }
 
+    // The content this instance put into the layout, if any
+    private RenderFragment? _content;
+
     /// <summary>
     /// Runs once; re-rendering with new ChildContent does not update the header.
     /// </summary>
@@ -29,20 +32,23 @@ public class HeaderContent : ComponentBase, IDisposable
         // Null ChildContent leaves the existing header untouched.
         if (ChildContent != null)
         {
-            LayoutService.HeaderContent = ChildContent;
+            LayoutService.HeaderContent = _content = ChildContent;
         }
     }
 
     /// <summary>
-    /// Clears the header unconditionally, including content another HeaderContent instance set
-    /// after this one.
+    /// Clears the header only while it still holds this instance's content; content another page
+    /// set after this one stays.
     /// </summary>
     public void Dispose()
     {
         // Only ObjectDisposedException is caught; any other failure from ClearHeader propagates.
         try
         {
-            LayoutService.ClearHeader();
+            if (_content != null && LayoutService.HeaderContent == _content)
+            {
+                LayoutService.ClearHeader();
+            }
         }
         catch (ObjectDisposedException)
         {

@@ -21,6 +21,9 @@ public class SidePanelContent : ComponentBase, IDisposable
     [Parameter]
     public RenderFragment? ChildContent { get; set; }
 
+    // The content this instance put into the layout, if any
+    private RenderFragment? _content;
+
     /// <summary>
     /// Runs once; ChildContent supplied later is not pushed to the side panel.
     /// </summary>
@@ -29,20 +32,23 @@ public class SidePanelContent : ComponentBase, IDisposable
         // Null ChildContent leaves the current side panel content as is.
         if (ChildContent != null)
         {
-            LayoutService.SidePanelContent = ChildContent;
+            LayoutService.SidePanelContent = _content = ChildContent;
         }
     }
 
     /// <summary>
-    /// Clears the side panel unconditionally, even content another SidePanelContent set after this
-    /// one.
+    /// Clears the side panel only while it still holds this instance's content, not content another
+    /// page set after this one.
     /// </summary>
     public void Dispose()
     {
         // Catches only ObjectDisposedException, the case where the scoped service is gone first.
         try
         {
-            LayoutService.ClearSidePanel();
+            if (_content != null && LayoutService.SidePanelContent == _content)
+            {
+                LayoutService.ClearSidePanel();
+            }
         }
         catch (ObjectDisposedException)
         {

@@ -38,6 +38,12 @@ public class PageContentTests : HostContext
         public void Clear() => ClearAllSections();
     }
 
+    private static readonly RenderFragment HelperPageBody = b =>
+    {
+        b.OpenComponent<HelperPage>(0);
+        b.CloseComponent();
+    };
+
     [Fact]
     public void Slot_components_fill_the_showing_layout_and_clear_when_the_page_goes_away()
     {
@@ -57,11 +63,7 @@ public class PageContentTests : HostContext
     [Fact]
     public void BasePageComponent_helpers_set_and_clear_the_sections()
     {
-        var cut = Render<MainLayout>(ps => ps.Add(p => p.Body, b =>
-        {
-            b.OpenComponent<HelperPage>(0);
-            b.CloseComponent();
-        }));
+        var cut = Render<MainLayout>(ps => ps.Add(p => p.Body, HelperPageBody));
 
         Assert.Contains("helper header", cut.Find(".rz-header").TextContent);
         Assert.Contains("helper panel", cut.Find(".rz-sidebar").TextContent);
@@ -71,6 +73,19 @@ public class PageContentTests : HostContext
 
         Assert.DoesNotContain("helper", cut.Markup);
         Assert.Contains("Powered by MelnoLia", cut.Find(".rz-footer").TextContent);
+    }
+
+    [Fact]
+    public void Slot_components_going_away_leave_the_content_the_next_page_set()
+    {
+        var cut = Render<MainLayout>(ps => ps.Add(p => p.Body, SlotPage));
+
+        // As in a navigation, the next page initializes before the slot components are disposed.
+        cut.Render(ps => ps.Add(p => p.Body, HelperPageBody));
+
+        Assert.Contains("helper header", cut.Find(".rz-header").TextContent);
+        Assert.Contains("helper panel", cut.Find(".rz-sidebar").TextContent);
+        Assert.Equal("helper footer", cut.Find(".rz-footer").TextContent);
     }
 
     [Fact]
