@@ -173,12 +173,13 @@ public class ApiTenantLayoutProvider : ITenantLayoutProvider
             }
             else
             {
-                // A non-success status is logged but not thrown, so the caller cannot tell it from
-                // success; only transport and serialization errors rethrow.
+                // A non-success status is logged, then thrown like a transport error, so the caller
+                // cannot take it for success.
                 var error = await response.Content.ReadAsStringAsync();
                 _logger.LogWarning(
                     "Failed to save layout config for tenant {TenantId}: {Error}",
                     tenantId ?? "default", error);
+                response.EnsureSuccessStatusCode();
             }
         }
         catch (Exception ex)
@@ -186,8 +187,7 @@ public class ApiTenantLayoutProvider : ITenantLayoutProvider
             _logger.LogError(ex, 
                 "Error saving layout config for tenant {TenantId}",
                 tenantId ?? "default");
-            // Rethrows after logging, unlike the load path, so the caller sees save errors that
-            // raise an exception.
+            // Rethrows after logging, unlike the load path, so the caller sees every failed save.
             throw;
         }
     }

@@ -93,7 +93,7 @@ public class TenantLayoutProviderTests
     }
 
     [Fact]
-    public async Task Api_provider_keeps_the_cache_when_a_save_is_refused_and_rethrows_transport_errors()
+    public async Task Api_provider_throws_when_a_save_is_refused_keeps_the_cache_and_rethrows_transport_errors()
     {
         var refuse = true;
         var handler = new AnsweringHandler(r => r.Method != HttpMethod.Put ? AnsweringHandler.Json(Stored)
@@ -101,7 +101,7 @@ public class TenantLayoutProviderTests
         var provider = Api(handler);
         await provider.GetLayoutConfigAsync();
 
-        await provider.SaveLayoutConfigAsync(TenantLayoutConfig.Default);
+        await Assert.ThrowsAsync<HttpRequestException>(() => provider.SaveLayoutConfigAsync(TenantLayoutConfig.Default));
         await provider.GetLayoutConfigAsync();
         Assert.Equal(2, handler.Requests.Count);
 
