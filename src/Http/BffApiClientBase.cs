@@ -38,8 +38,8 @@ public abstract class BffApiClientBase
     /// <summary>GET and deserialize. Throws on non-2xx (loud - caller decides what to show).</summary>
     protected async Task<T> GetJsonAsync<T>(string requestUri, CancellationToken ct = default)
     {
-        // The response is not disposed here, so its content stays readable for ReadAsync below.
-        var response = await Http.GetAsync(requestUri, ct).ConfigureAwait(false);
+        // The response is disposed when this method returns, after ReadAsync below has read it.
+        using var response = await Http.GetAsync(requestUri, ct).ConfigureAwait(false);
         // Status is checked before reading, so an error body is never deserialized into T.
         response.EnsureSuccessStatusCode();
         return await ReadAsync<T>(response, ct).ConfigureAwait(false);
@@ -57,7 +57,7 @@ public abstract class BffApiClientBase
     {
         // JsonOptions is passed so request bodies use the same casing and enum-as-string rules
         // that responses are read with.
-        var response = await Http.PostAsJsonAsync(requestUri, body, JsonOptions, ct).ConfigureAwait(false);
+        using var response = await Http.PostAsJsonAsync(requestUri, body, JsonOptions, ct).ConfigureAwait(false);
         response.EnsureSuccessStatusCode();
         return await ReadAsync<TResponse>(response, ct).ConfigureAwait(false);
     }
@@ -75,7 +75,7 @@ public abstract class BffApiClientBase
     /// <summary>PUT with a JSON body and read the typed response. Throws on non-2xx.</summary>
     protected async Task<TResponse> PutJsonAsync<TRequest, TResponse>(string requestUri, TRequest body, CancellationToken ct = default)
     {
-        var response = await Http.PutAsJsonAsync(requestUri, body, JsonOptions, ct).ConfigureAwait(false);
+        using var response = await Http.PutAsJsonAsync(requestUri, body, JsonOptions, ct).ConfigureAwait(false);
         response.EnsureSuccessStatusCode();
         return await ReadAsync<TResponse>(response, ct).ConfigureAwait(false);
     }
@@ -84,14 +84,14 @@ public abstract class BffApiClientBase
     protected async Task PutJsonAsync<TRequest>(string requestUri, TRequest body, CancellationToken ct = default)
     {
         // Any body the server sends is left unread; only the status matters to this overload.
-        var response = await Http.PutAsJsonAsync(requestUri, body, JsonOptions, ct).ConfigureAwait(false);
+        using var response = await Http.PutAsJsonAsync(requestUri, body, JsonOptions, ct).ConfigureAwait(false);
         response.EnsureSuccessStatusCode();
     }
 
     /// <summary>DELETE. Throws on non-2xx.</summary>
     protected async Task DeleteAsync(string requestUri, CancellationToken ct = default)
     {
-        var response = await Http.DeleteAsync(requestUri, ct).ConfigureAwait(false);
+        using var response = await Http.DeleteAsync(requestUri, ct).ConfigureAwait(false);
         response.EnsureSuccessStatusCode();
     }
 
@@ -108,7 +108,7 @@ public abstract class BffApiClientBase
     /// </summary>
     private async Task<T?> SendOrDefaultAsync<T>(Func<Task<HttpResponseMessage>> send, CancellationToken ct, params HttpStatusCode[] degradeOn)
     {
-        var response = await send().ConfigureAwait(false);
+        using var response = await send().ConfigureAwait(false);
         // An empty degradeOn makes this behave like the throwing helpers: every non-2xx throws.
         if (Array.IndexOf(degradeOn, response.StatusCode) >= 0)
             return default;

@@ -165,14 +165,15 @@ public class NavMenu : ComponentBase
     /// </summary>
     private IEnumerable<NavigationEndpoint> GetEndpoints(NavigationEndpointType type)
     {
-        // Only exceptions from GetEndpoints itself are caught; the filter and sort are deferred
-        // and run when the caller materializes the result, outside this try.
+        // The result is materialized here, so exceptions from the provider, the filter and the
+        // sort are all caught by this try.
         try
         {
             return EndpointProvider.GetEndpoints()
                 .Where(ep => ep.Type == type && ep.VisibleInMenu)
                 .OrderBy(ep => ep.Order)
-                .ThenBy(ep => ep.Text); // Secondary sort by text for consistent ordering
+                .ThenBy(ep => ep.Text) // Secondary sort by text for consistent ordering
+                .ToList();
         }
         catch
         {
