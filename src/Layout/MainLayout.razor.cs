@@ -1,6 +1,9 @@
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;
 using Microsoft.AspNetCore.Components.Web;
+using Radzen;
+using Radzen.Blazor;
 using MelnoLia.Core.Services;
 
 namespace MelnoLia.Core.Layout;
@@ -115,11 +118,11 @@ public class MainLayout : LayoutComponentBase, IDisposable
         builder.OpenElement(0, "div");
         builder.AddAttribute(0, "class", "rz-footer-content");
         
-        builder.OpenComponent<Radzen.Blazor.RadzenText>(0);
-        builder.AddComponentParameter(0, "TextStyle", Radzen.Blazor.TextStyle.Caption);
-        builder.AddAttribute(0, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((builder2) => {
+        builder.OpenComponent<RadzenText>(0);
+        builder.AddComponentParameter(0, "TextStyle", TextStyle.Caption);
+        builder.AddAttribute(0, "ChildContent", (RenderFragment)((content) => {
             // Year is read at each render, so it follows the server clock.
-            builder2.AddContent(0, "\r\n                © " + (System.DateTime.Now.Year) + " CalroDor; Powered by MelnoLia.\r\n            ");
+            content.AddContent(0, "\r\n                © " + DateTime.Now.Year + " CalroDor; Powered by MelnoLia.\r\n            ");
         }));
         builder.CloseComponent();
         
@@ -132,7 +135,7 @@ public class MainLayout : LayoutComponentBase, IDisposable
     /// <summary>
     /// Assigned by the reference capture during the first render; null until then.
     /// </summary>
-    private Radzen.Blazor.RadzenSidebar sidebar = default!;
+    private RadzenSidebar sidebar = default!;
 
     /// <summary>
     /// Renders the complete layout structure using RadzenLayout.
@@ -197,146 +200,146 @@ public class MainLayout : LayoutComponentBase, IDisposable
     /// &lt;/RadzenLayout&gt;
     /// </code>
     /// </example>
-    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenComponent<Radzen.Blazor.RadzenLayout>(0);
-        __builder.AddAttribute(1, "ChildContent", (RenderFragment)((__builder2) =>
+        builder.OpenComponent<RadzenLayout>(0);
+        builder.AddAttribute(1, "ChildContent", (RenderFragment)((layout) =>
         {
             // Header
-            __builder2.OpenComponent<Radzen.Blazor.RadzenHeader>(2);
-            __builder2.AddAttribute(3, "ChildContent", (RenderFragment)((__builder3) =>
+            layout.OpenComponent<RadzenHeader>(2);
+            layout.AddAttribute(3, "ChildContent", (RenderFragment)((section) =>
             {
-                __builder3.OpenElement(4, "div");
-                __builder3.AddAttribute(5, "class", "rz-header-content d-flex justify-content-between align-items-center");
+                section.OpenElement(4, "div");
+                section.AddAttribute(5, "class", "rz-header-content d-flex justify-content-between align-items-center");
 
-                __builder3.OpenElement(6, "div");
-                __builder3.AddAttribute(7, "class", "d-flex align-items-center");
-                __builder3.OpenComponent<Radzen.Blazor.RadzenText>(8);
-                __builder3.AddComponentParameter(9, "TextStyle", Radzen.Blazor.TextStyle.H6);
-                __builder3.AddComponentParameter(10, "TagName", Radzen.Blazor.TagName.H1);
-                __builder3.AddComponentParameter(11, "class", "mb-0");
-                __builder3.AddAttribute(12, "ChildContent", (RenderFragment)((__builder4) =>
+                section.OpenElement(6, "div");
+                section.AddAttribute(7, "class", "d-flex align-items-center");
+                section.OpenComponent<RadzenText>(8);
+                section.AddComponentParameter(9, "TextStyle", TextStyle.H6);
+                section.AddComponentParameter(10, "TagName", TagName.H1);
+                section.AddComponentParameter(11, "class", "mb-0");
+                section.AddAttribute(12, "ChildContent", (RenderFragment)((content) =>
                 {
-                    __builder4.AddContent(13, ApplicationTitle);
+                    content.AddContent(13, ApplicationTitle);
                 }));
-                __builder3.CloseComponent();
-                __builder3.CloseElement();
+                section.CloseComponent();
+                section.CloseElement();
 
-                __builder3.OpenElement(15, "div");
-                __builder3.AddAttribute(16, "class", "d-flex align-items-center gap-2");
+                section.OpenElement(15, "div");
+                section.AddAttribute(16, "class", "d-flex align-items-center gap-2");
                 // Sequence numbers are fixed per source position so the renderer can diff
                 // conditional content; inserted branches must keep unique, increasing numbers.
                 if (HeaderActions != null)
                 {
-                    __builder3.AddContent(17, HeaderActions);
+                    section.AddContent(17, HeaderActions);
                 }
-                __builder3.OpenComponent<Radzen.Blazor.RadzenButton>(18);
-                __builder3.AddComponentParameter(19, "Icon", "menu");
-                __builder3.AddComponentParameter(20, "ButtonStyle", Radzen.ButtonStyle.Light);
-                __builder3.AddComponentParameter(21, "Variant", Radzen.Variant.Outlined);
+                section.OpenComponent<RadzenButton>(18);
+                section.AddComponentParameter(19, "Icon", "menu");
+                section.AddComponentParameter(20, "ButtonStyle", ButtonStyle.Light);
+                section.AddComponentParameter(21, "Variant", Variant.Outlined);
                 // Menu button is hidden from the md breakpoint up, where the responsive sidebar
                 // stays visible.
-                __builder3.AddComponentParameter(22, "class", "d-md-none");
-                __builder3.AddComponentParameter(23, "Click", EventCallback.Factory.Create<MouseEventArgs>(this, ToggleSidebar));
-                __builder3.CloseComponent();
-                __builder3.CloseElement();
+                section.AddComponentParameter(22, "class", "d-md-none");
+                section.AddComponentParameter(23, "Click", EventCallback.Factory.Create<MouseEventArgs>(this, ToggleSidebar));
+                section.CloseComponent();
+                section.CloseElement();
 
-                __builder3.CloseElement();
+                section.CloseElement();
 
                 // Service header content is appended below the title row, inside the header.
                 if (LayoutService.HeaderContent != null)
                 {
-                    __builder3.AddContent(24, LayoutService.HeaderContent);
+                    section.AddContent(24, LayoutService.HeaderContent);
                 }
             }));
-            __builder2.CloseComponent();
+            layout.CloseComponent();
 
             // Sidebar
-            __builder2.OpenComponent<Radzen.Blazor.RadzenSidebar>(26);
-            __builder2.AddComponentParameter(27, "Responsive", true);
-            __builder2.AddAttribute(28, "ChildContent", (RenderFragment)((__builder3) =>
+            layout.OpenComponent<RadzenSidebar>(26);
+            layout.AddComponentParameter(27, "Responsive", true);
+            layout.AddAttribute(28, "ChildContent", (RenderFragment)((section) =>
             {
-                __builder3.OpenComponent<Radzen.Blazor.RadzenPanelMenu>(29);
-                __builder3.AddAttribute(30, "ChildContent", (RenderFragment)((__builder4) =>
+                section.OpenComponent<RadzenPanelMenu>(29);
+                section.AddAttribute(30, "ChildContent", (RenderFragment)((content) =>
                 {
-                    __builder4.OpenComponent<Radzen.Blazor.RadzenPanelMenuItem>(31);
-                    __builder4.AddComponentParameter(32, "Text", "Home");
-                    __builder4.AddComponentParameter(33, "Icon", "home");
-                    __builder4.AddComponentParameter(34, "Path", "/");
-                    __builder4.CloseComponent();
+                    content.OpenComponent<RadzenPanelMenuItem>(31);
+                    content.AddComponentParameter(32, "Text", "Home");
+                    content.AddComponentParameter(33, "Icon", "home");
+                    content.AddComponentParameter(34, "Path", "/");
+                    content.CloseComponent();
                 }));
-                __builder3.CloseComponent();
+                section.CloseComponent();
 
                 // A visible marker replaces the menu when a consumer passes null.
                 if (DefaultNavigation != null)
                 {
-                    __builder3.AddContent(35, DefaultNavigation);
+                    section.AddContent(35, DefaultNavigation);
                 }
                 else
                 {
-                    __builder3.AddMarkupContent(36, "<p><i>DEFAULTNAVIGATION IS NULL</i></p>");
+                    section.AddMarkupContent(36, "<p><i>DEFAULTNAVIGATION IS NULL</i></p>");
                 }
 
                 if (ModuleMenuContent != null)
                 {
-                    __builder3.AddContent(37, ModuleMenuContent);
+                    section.AddContent(37, ModuleMenuContent);
                 }
 
                 if (LayoutService.SidePanelContent != null)
                 {
-                    __builder3.AddContent(38, LayoutService.SidePanelContent);
+                    section.AddContent(38, LayoutService.SidePanelContent);
                 }
             }));
             // Captures the sidebar instance so the header button can toggle it.
-            __builder2.AddComponentReferenceCapture(39, (value) =>
+            layout.AddComponentReferenceCapture(39, (value) =>
             {
-                sidebar = (Radzen.Blazor.RadzenSidebar)value;
+                sidebar = (RadzenSidebar)value;
             });
-            __builder2.CloseComponent();
+            layout.CloseComponent();
 
             // Body
-            __builder2.OpenComponent<Radzen.Blazor.RadzenBody>(41);
-            __builder2.AddAttribute(42, "ChildContent", (RenderFragment)((__builder3) =>
+            layout.OpenComponent<RadzenBody>(41);
+            layout.AddAttribute(42, "ChildContent", (RenderFragment)((section) =>
             {
-                __builder3.OpenComponent<Radzen.Blazor.RadzenContentContainer>(43);
-                __builder3.AddComponentParameter(44, "Name", "main");
-                __builder3.AddAttribute(45, "ChildContent", (RenderFragment)((__builder4) =>
+                section.OpenComponent<RadzenContentContainer>(43);
+                section.AddComponentParameter(44, "Name", "main");
+                section.AddAttribute(45, "ChildContent", (RenderFragment)((content) =>
                 {
-                    __builder4.AddContent(46, Body);
+                    content.AddContent(46, Body);
                 }));
-                __builder3.CloseComponent();
+                section.CloseComponent();
             }));
-            __builder2.CloseComponent();
+            layout.CloseComponent();
 
             // Footer
-            __builder2.OpenComponent<Radzen.Blazor.RadzenFooter>(48);
-            __builder2.AddAttribute(49, "ChildContent", (RenderFragment)((__builder3) =>
+            layout.OpenComponent<RadzenFooter>(48);
+            layout.AddAttribute(49, "ChildContent", (RenderFragment)((section) =>
             {
                 if (LayoutService.FooterContent != null)
                 {
-                    __builder3.AddContent(50, LayoutService.FooterContent);
+                    section.AddContent(50, LayoutService.FooterContent);
                 }
                 else if (DefaultFooter != null)
                 {
-                    __builder3.AddContent(51, DefaultFooter);
+                    section.AddContent(51, DefaultFooter);
                 }
                 else
                 {
-                    __builder3.OpenElement(52, "div");
-                    __builder3.AddAttribute(53, "class", "rz-footer-content");
-                    __builder3.OpenComponent<Radzen.Blazor.RadzenText>(54);
-                    __builder3.AddComponentParameter(55, "TextStyle", Radzen.Blazor.TextStyle.Caption);
-                    __builder3.AddAttribute(56, "ChildContent", (RenderFragment)((__builder4) =>
+                    section.OpenElement(52, "div");
+                    section.AddAttribute(53, "class", "rz-footer-content");
+                    section.OpenComponent<RadzenText>(54);
+                    section.AddComponentParameter(55, "TextStyle", TextStyle.Caption);
+                    section.AddAttribute(56, "ChildContent", (RenderFragment)((content) =>
                     {
-                        __builder4.AddContent(57, "\r\n                    © " + (System.DateTime.Now.Year) + " " + ApplicationTitle + ". All rights reserved.\r\n                ");
+                        content.AddContent(57, "\r\n                    © " + DateTime.Now.Year + " " + ApplicationTitle + ". All rights reserved.\r\n                ");
                     }));
-                    __builder3.CloseComponent();
-                    __builder3.CloseElement();
+                    section.CloseComponent();
+                    section.CloseElement();
                 }
             }));
-            __builder2.CloseComponent();
+            layout.CloseComponent();
         }));
-        __builder.CloseComponent();
+        builder.CloseComponent();
     }
 
     protected override void OnInitialized()

@@ -1,4 +1,6 @@
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+using Radzen.Blazor;
 using MelnoLia.Core.Services;
 
 namespace MelnoLia.Core.Layout;
@@ -67,7 +69,7 @@ public class NavMenu : ComponentBase
     /// <summary>
     /// Builds the component's render tree using Radzen panel menu components with grouped navigation endpoints.
     /// </summary>
-    /// <param name="__builder">The render tree builder used to construct the component's output structure.</param>
+    /// <param name="builder">The render tree builder used to construct the component's output structure.</param>
     /// <remarks>
     /// <para>
     /// The render tree structure creates a panel menu with a Home item followed by the public and
@@ -98,65 +100,62 @@ public class NavMenu : ComponentBase
     /// 3. Management - Shows only VisibleInMenu endpoints of type Management, sorted by order
     /// </para>
     /// </remarks>
-    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenComponent<Radzen.Blazor.RadzenPanelMenu>(0);
-        __builder.AddAttribute(1, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) =>
+        builder.OpenComponent<RadzenPanelMenu>(0);
+        builder.AddAttribute(1, "ChildContent", (RenderFragment)((menu) =>
         {
             // Core navigation - always present
-            __builder2.OpenComponent<Radzen.Blazor.RadzenPanelMenuItem>(2);
-            __builder2.AddComponentParameter(3, "Text", "Home");
-            __builder2.AddComponentParameter(4, "Icon", "home");
-            __builder2.AddComponentParameter(5, "Path", "/");
-            __builder2.CloseComponent();
+            menu.OpenComponent<RadzenPanelMenuItem>(2);
+            menu.AddComponentParameter(3, "Text", "Home");
+            menu.AddComponentParameter(4, "Icon", "home");
+            menu.AddComponentParameter(5, "Path", "/");
+            menu.CloseComponent();
 
             // TIER 1: PUBLIC ENDPOINTS (Regular pages, sorted by order)
-            var publicEndpoints = GetEndpoints(NavigationEndpointType.Public).ToArray();  // Single call, cached
-            // Count runs over the materialized array, so the provider is queried once per group
-            // per render.
-            Console.WriteLine($"PUBLIC ENDPOINTS FOUND: {publicEndpoints.Count()}");    // Uses cached array
-            var publicPages = publicEndpoints.ToList();  // Reuse cached array
+            // The provider is queried once per group per render.
+            var publicEndpoints = GetEndpoints(NavigationEndpointType.Public).ToArray();
+            Console.WriteLine($"PUBLIC ENDPOINTS FOUND: {publicEndpoints.Length}");
 
             // Items are emitted in provider order after Order then Text sorting; an empty group
             // emits nothing.
-            if (publicPages.Any())
+            if (publicEndpoints.Any())
             {
-                foreach (var endpoint in publicPages)
+                foreach (var endpoint in publicEndpoints)
                 {
-                    __builder2.OpenComponent<Radzen.Blazor.RadzenPanelMenuItem>(6);
-                    __builder2.AddComponentParameter(7, "Text", endpoint.Text);
-                    __builder2.AddComponentParameter(8, "Icon", endpoint.Icon);
+                    menu.OpenComponent<RadzenPanelMenuItem>(6);
+                    menu.AddComponentParameter(7, "Text", endpoint.Text);
+                    menu.AddComponentParameter(8, "Icon", endpoint.Icon);
                     //(12/9/2025) (WORKAROUND-3.0.0.0) RadzenPanelMenu - Leading slash breaks matching
                     // Remove leading slash to workaround Radzen Blazor panel menu route matching bug
                     // https://github.com/radzenhq/radzen-blazor/issues/3126
-                    __builder2.AddComponentParameter(9, "Path", endpoint.Path.TrimStart('/'));                
-                    __builder2.CloseComponent();
+                    menu.AddComponentParameter(9, "Path", endpoint.Path.TrimStart('/'));                
+                    menu.CloseComponent();
                 }
             }
 
             // TIER 2: MANAGEMENT ENDPOINTS (Administrative pages, sorted by order)
-            var managementEndpoints = GetEndpoints(NavigationEndpointType.Management).ToArray();  // Single call, cached
-            Console.WriteLine($"PRIVATE ENDPOINTS FOUND: {managementEndpoints.Count()}");  // Uses cached array
-            var managementPages = managementEndpoints.ToList();  // Reuse cached array
+            var managementEndpoints = GetEndpoints(NavigationEndpointType.Management).ToArray();
+            Console.WriteLine($"PRIVATE ENDPOINTS FOUND: {managementEndpoints.Length}");
 
-            if (managementPages.Any())
+            if (managementEndpoints.Any())
             {
-                foreach (var endpoint in managementPages)
+                foreach (var endpoint in managementEndpoints)
                 {
                     // Management items use their own sequence range so that diffing keeps them
                     // apart from public items.
-                    __builder2.OpenComponent<Radzen.Blazor.RadzenPanelMenuItem>(10);
-                    __builder2.AddComponentParameter(11, "Text", endpoint.Text);
-                    __builder2.AddComponentParameter(12, "Icon", endpoint.Icon);
+                    menu.OpenComponent<RadzenPanelMenuItem>(10);
+                    menu.AddComponentParameter(11, "Text", endpoint.Text);
+                    menu.AddComponentParameter(12, "Icon", endpoint.Icon);
                     //(12/9/2025) (WORKAROUND-3.0.0.0) RadzenPanelMenu - Leading slash breaks matching
                     // Remove leading slash to workaround Radzen Blazor panel menu route matching bug
                     // https://github.com/radzenhq/radzen-blazor/issues/3126
-                    __builder2.AddComponentParameter(13, "Path", endpoint.Path.TrimStart('/'));
-                    __builder2.CloseComponent();
+                    menu.AddComponentParameter(13, "Path", endpoint.Path.TrimStart('/'));
+                    menu.CloseComponent();
                 }
             }
         }));
-        __builder.CloseComponent();
+        builder.CloseComponent();
     }
 
     /// <summary>
