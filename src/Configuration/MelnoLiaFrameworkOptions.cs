@@ -266,7 +266,7 @@ public class MelnoLiaFrameworkOptions
             SidebarWidth = DefaultSidebarWidth,
             SidebarCollapsedByDefault = SidebarCollapsedByDefault,
             BottomNavMaxItems = BottomNavMaxItems,
-            Breakpoints = new Layout.LayoutBreakpoints
+            Breakpoints = new LayoutBreakpoints
             {
                 TabletMinWidth = TabletBreakpoint,
                 DesktopMinWidth = DesktopBreakpoint

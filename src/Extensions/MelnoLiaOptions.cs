@@ -3,8 +3,8 @@ using MelnoLia.Core.Layout;
 namespace MelnoLia.Core.Extensions;
 
 /// <summary>
-/// Lives in the Extensions namespace even though the file sits under Configuration; callers need
-/// that namespace's using.
+/// Layout and runtime options set through AddMelnoLia(options => ...), in the Extensions namespace
+/// beside it; callers need that namespace's using.
 /// </summary>
 public class MelnoLiaOptions
 {

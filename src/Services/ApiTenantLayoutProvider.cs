@@ -134,7 +134,7 @@ public class ApiTenantLayoutProvider : ITenantLayoutProvider
             // configuration.
             var request = new
             {
-                domainId = string.IsNullOrEmpty(tenantId) ? (string?)null : tenantId,
+                domainId = string.IsNullOrEmpty(tenantId) ? null : tenantId,
                 desktopLayout = config.DesktopLayout.ToString(),
                 tabletLayout = config.TabletLayout.ToString(),
                 mobileLayout = config.MobileLayout.ToString(),

@@ -1,5 +1,3 @@
-using MelnoLia.Core.Services;
-
 namespace MelnoLia.Core.Services;
 
 public class SmokeTestManifestService

@@ -254,8 +254,7 @@ namespace MelnoLia.Core.Layout.Components
 
         private int CalculateMaxItems()
         {
-            var baseItems = ShowLabels ? 4 : 5;
-            return baseItems;
+            return ShowLabels ? 4 : 5;
         }
 
         /// <summary>
